@@ -16,7 +16,7 @@ var nodes = new Dictionary<string, NodeEntity>();
 var applicationId = Guid.NewGuid();
 var actor = new RequestUser();
 
-using (new BackgroundJobServer(new BackgroundJobServerOptions { Activator = new LoggingJobActivator(loggingService) }))
+using (new BackgroundJobServer(new BackgroundJobServerOptions { WorkerCount = 1, Activator = new LoggingJobActivator(loggingService) }))
 {
     string line;
     while ((line = Console.ReadLine()) != null)

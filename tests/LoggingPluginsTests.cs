@@ -21,14 +21,14 @@ namespace GALREVAN.FileManagement.LoggingPlugins.Tests
         public void SavedNodeIsLogged()
         {
             var output = Run("save a.txt\nsave a.txt\n");
-            Assert.Matches(@"(?s)(?=.* SAVE NodeEntity (\S+) CreateNode\[a\.txt\]).* SAVE NodeEntity \1 ModifyNode\[a\.txt\]", output);
+            Assert.Matches(@"(?s) SAVE NodeEntity (\S+) CreateNode\[a\.txt\].* SAVE NodeEntity \1 ModifyNode\[a\.txt\]", output);
         }
 
         [Fact]
         public void DeletedNodeIsLogged()
         {
             var output = Run("save b.txt\ndelete b.txt\n");
-            Assert.Matches(@"(?s)(?=.* SAVE NodeEntity (\S+) CreateNode\[b\.txt\]).* DELETE NodeEntity \1 DeleteNode\[b\.txt\]", output);
+            Assert.Matches(@"(?s) SAVE NodeEntity (\S+) CreateNode\[b\.txt\].* DELETE NodeEntity \1 DeleteNode\[b\.txt\]", output);
         }
     }
 }
