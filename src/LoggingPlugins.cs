@@ -66,7 +66,7 @@ namespace GALREVAN.FileManagement.LoggingPlugins
         public virtual async Task InterceptJob(Guid applicationId, NodeEntity oldNodeEntity, NodeEntity updatedNodeEntity, RequestUser actor)
         {
             var val = BuildLoggingMsg(oldNodeEntity, updatedNodeEntity);
-            await _loggingService.TrackEventAsync(applicationId, actor, "FileManagement", ActionEvent.SAVE, nameof(NodeEntity), updatedNodeEntity.Id.ToString(), val.ToString());
+            await _loggingService.TrackEventAsync(applicationId, actor, "FileManagement", ActionEvent.SAVE, nameof(NodeEntity), updatedNodeEntity.Id.ToString(), val);
         }
         protected virtual string BuildLoggingMsg(NodeEntity oldEntity, NodeEntity newEntity)
         {
